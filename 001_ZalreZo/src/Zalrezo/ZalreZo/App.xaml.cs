@@ -1,0 +1,53 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+using Plugin.DeviceInfo;
+using OneSignalSDK.Xamarin;
+
+[assembly: XamlCompilation(XamlCompilationOptions.Compile)]
+namespace Zalrezo
+{
+    internal interface ICloseApplication
+    {
+        void closeApplication();
+    }
+    public partial class App : Application
+    {
+       public App()
+        {
+            InitializeComponent();
+
+            string ID_Device = CrossDeviceInfo.Current.Id;
+            getID(ID_Device, "");
+
+            MainPage = new NavigationPage(new MainPage());
+            
+            OneSignal.Default.Initialize("YOUR_ONESIGNAL_APP_ID");
+            OneSignal.Default.PromptForPushNotificationsWithUserResponse();
+            OneSignal.Default.SetExternalUserId(CrossDeviceInfo.Current.Id);
+        }
+
+        private void getID(string playerID, string pushToken)
+        {
+            Schoolpage._variablePlayerIdIOS = playerID;
+        }
+
+        protected override void OnStart()
+        {
+        }
+
+        protected override void OnSleep()
+        {
+            // Handle when your app sleeps
+            Device.BeginInvokeOnMainThread(async () =>
+            {
+                var service = DependencyService.Get<ICloseApplication>();
+                service?.closeApplication();
+            });
+        }
+
+        protected override void OnResume()
+        {
+        }
+    }
+}
