@@ -12,7 +12,7 @@ namespace Zalrezo
         public MainPage()
         {
             InitializeComponent();
-            pancake.ColorTo(Color.FromHex(" #b5ac49"), Color.FromHex("#1881bd"), c => pancake.BackgroundColor = c, 5000, Easing.Linear);
+            pancake.ColorTo(Color.FromHex("#b5ac49"), Color.FromHex("#1881bd"), c => pancake.BackgroundColor = c, 5000, Easing.Linear);
 
             //Animation
             var buttonAnimation = new Animation(v => image.Scale = v, 1, 2);

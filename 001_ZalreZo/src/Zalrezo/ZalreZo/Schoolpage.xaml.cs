@@ -21,6 +21,7 @@ namespace Zalrezo
         public Schoolpage()
         {
             InitializeComponent();
+            CrossConnectivity.Current.ConnectivityChanged += Current_ConnectivityChanged;
         }
 
         async void Current_ConnectivityChanged(object sender, ConnectivityChangedEventArgs e)
