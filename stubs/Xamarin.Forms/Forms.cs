@@ -204,7 +204,9 @@ namespace Xamarin.Forms.Xaml
                 var space = element.Name.NamespaceName;
                 var type = typeof(Element).Assembly.GetType((space.StartsWith("clr-namespace:") ? space.Substring(14).Split(';')[0] : "Xamarin.Forms") + "." + element.Name.LocalName);
                 var item = element == root ? view : type == null ? null : Activator.CreateInstance(type);
-                foreach (var attribute in element.Attributes().Where(attribute => item != null))
+                if (item == null)
+                    continue;
+                foreach (var attribute in element.Attributes())
                 {
                     var handler = item.GetType().GetEvent(attribute.Name.LocalName);
                     if (attribute.Name == x + "Name")
