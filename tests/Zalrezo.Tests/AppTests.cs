@@ -73,9 +73,9 @@ namespace Zalrezo.Tests
             var activity = StartOnPortal();
             Phone.Do(activity, "offline");
             Assert.Contains("Please check your Internet connection", output.ToString());
-            output.GetStringBuilder().Clear();
+            var online = output.ToString().Length;
             Phone.Do(activity, "online");
-            Assert.DoesNotContain("Alert", output.ToString());
+            Assert.DoesNotContain("Alert", output.ToString().Substring(online));
         }
 
         [Fact]
