@@ -29,7 +29,7 @@ namespace Zalrezo
 
         private void getID(string playerID, string pushToken)
         {
-            Schoolpage._variablePlayerIdIOS = playerID;
+            Schoolpage.PlayerIdIOS = playerID;
         }
 
         protected override void OnStart()

@@ -10,11 +10,11 @@ namespace Zalrezo
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Schoolpage : ContentPage
     {
-        public static string _variablePlayerIdIOS;
+        public static string PlayerIdIOS;
         
-        public static int _variableIsAppStart;
+        public static int IsAppStart;
 
-        public static string _variableFilePath;
+        public static string FilePath;
 
         public static Action BackPressed;
 

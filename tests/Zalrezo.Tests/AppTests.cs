@@ -26,7 +26,7 @@ namespace Zalrezo.Tests
         {
             Phone.Start();
             Assert.IsType<MainPage>(Phone.Shown);
-            Assert.Equal(Environment.MachineName, Schoolpage._variablePlayerIdIOS);
+            Assert.Equal(Environment.MachineName, Schoolpage.PlayerIdIOS);
             Assert.Contains("external user id: " + Environment.MachineName, output.ToString());
         }
 
