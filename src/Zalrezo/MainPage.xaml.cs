@@ -15,8 +15,8 @@ namespace Zalrezo
             pancake.ColorTo(Color.FromHex("#b5ac49"), Color.FromHex("#1881bd"), c => pancake.BackgroundColor = c, 5000, Easing.Linear);
 
             //Animation
-            var buttonAnimation = new Animation(v => image.Scale = v, 1, 2);
-            buttonAnimation.Commit(this, "ScaleIt",
+            var imageAnimation = new Animation(v => image.Scale = v, 1, 2);
+            imageAnimation.Commit(this, "ScaleIt",
                 rate: 16,
                 length: 5000,
                 easing: Easing.Linear,
