@@ -78,20 +78,20 @@ namespace Zalrezo
             //parent and student login 
             if (e.Url.Contains("StudentIndex.aspx"))
             {
-                string RegistrationNumber_String = e.Url.ToString().Replace("https://www.campus-portal.example/School/Student/StudentIndex.aspx", "").Replace("https://campus-portal.example/School/Student/StudentIndex.aspx", "").Replace("?Stdregno=", "");
+                string RegistrationNumber_String = e.Url.Replace("https://www.campus-portal.example/School/Student/StudentIndex.aspx", "").Replace("https://campus-portal.example/School/Student/StudentIndex.aspx", "").Replace("?Stdregno=", "");
                 return;
             }
             //Staff login
             if (e.Url.Contains("StaffIndex.aspx"))
             {
-                string LoginSucceed_String = e.Url.ToString().Replace("https://www.campus-portal.example/School/Staff/StaffIndex.aspx", "").Replace("https://campus-portal.example/School/Staff/StaffIndex.aspx", "");
+                string LoginSucceed_String = e.Url.Replace("https://www.campus-portal.example/School/Staff/StaffIndex.aspx", "").Replace("https://campus-portal.example/School/Staff/StaffIndex.aspx", "");
                 return;
             }
 
             //Dashboard
             if (e.Url.Contains("DashBoard.aspx"))
             {
-                string MainPage_String = e.Url.ToString().Replace("https://www.campus-portal.example/School/PageContent/DashBoard.aspx", "").Replace("https://campus-portal.example/School/PageContent/DashBoard.aspx", "");
+                string MainPage_String = e.Url.Replace("https://www.campus-portal.example/School/PageContent/DashBoard.aspx", "").Replace("https://campus-portal.example/School/PageContent/DashBoard.aspx", "");
                 return;
             }
 
