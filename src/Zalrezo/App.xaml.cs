@@ -39,7 +39,7 @@ namespace Zalrezo
         protected override void OnSleep()
         {
             // Handle when your app sleeps
-            Device.BeginInvokeOnMainThread(async () =>
+            Device.BeginInvokeOnMainThread(() =>
             {
                 var service = DependencyService.Get<ICloseApplication>();
                 service?.closeApplication();
