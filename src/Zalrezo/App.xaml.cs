@@ -17,8 +17,7 @@ namespace Zalrezo
         {
             InitializeComponent();
 
-            string ID_Device = CrossDeviceInfo.Current.Id;
-            getID(ID_Device, "");
+            getID(CrossDeviceInfo.Current.Id, "");
 
             MainPage = new NavigationPage(new MainPage());
             
